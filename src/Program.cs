@@ -1,0 +1,27 @@
+using System;
+using Avalonia;
+using Avalonia.ReactiveUI;
+using Avalonia;
+using Avalonia.Controls;
+
+namespace TouchstonePro;
+
+/// <summary>
+/// Main only builds the app and hands control to the classic desktop lifetime, which blocks until
+/// shutdown.
+/// </summary>
+class Program
+{
+    // Initialization code. Don't use any Avalonia, third-party APIs or any
+    // SynchronizationContext-reliant code before AppMain is called: things aren't initialized
+    // yet and stuff might break.
+    [STAThread]
+    public static void Main(string[] args) => BuildAvaloniaApp()
+        .StartWithClassicDesktopLifetime(args);
+
+    // Avalonia configuration, don't remove; also used by visual designer.
+    public static AppBuilder BuildAvaloniaApp()
+        => AppBuilder.Configure<App>()
+            .UsePlatformDetect()
+            .LogToTrace();
+}

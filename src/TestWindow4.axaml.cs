@@ -1,0 +1,50 @@
+using Avalonia.Controls;
+using Avalonia.Interactivity;
+using Avalonia.Media;
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.Dynamic;
+using System.IO.Ports;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Runtime.CompilerServices;
+using MathNet.Numerics.Integration;
+using TouchstonePro.Utilities;
+using TouchstonePro.ViewModels;
+using NuGet.Protocol.Core.Types;
+using System.Diagnostics.Metrics;
+using static System.Linq.Enumerable;
+
+//-------------------------------------------------------
+// For Avalonia Charts (LiveCharts2)
+//-------------------------------------------------------
+using LiveChartsCore;
+using LiveChartsCore.Kernel;
+using LiveChartsCore.Kernel.Events;
+using LiveChartsCore.Measure;
+using LiveChartsCore.SkiaSharpView;
+using LiveChartsCore.SkiaSharpView.Avalonia;
+using LiveChartsCore.SkiaSharpView.Painting;
+using LiveChartsCore.SkiaSharpView.Tooltips;
+using LiveChartsCore.VisualElements;
+using SkiaSharp;
+using DateTime = System.DateTime;
+using Label = Avalonia.Controls.Label;
+using SkiaSharp.Views.Desktop;
+
+namespace TouchstonePro
+{
+   public partial class TestWindow4 : Window
+   {
+      /// <summary>
+      /// Test window holding a single chart named LvChart1. The XAML creates its own MainViewModel
+      /// as DataContext, a separate instance from any other window's.
+      /// </summary>
+      public TestWindow4()
+      {
+         // Loads the XAML, so LvChart1 and the DataContext exist only after this call. Any lookup
+         // of the chart must come after it.
+         InitializeComponent();
+      }
+   }
+}
