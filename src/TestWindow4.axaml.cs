@@ -25,12 +25,10 @@ using LiveChartsCore.Measure;
 using LiveChartsCore.SkiaSharpView;
 using LiveChartsCore.SkiaSharpView.Avalonia;
 using LiveChartsCore.SkiaSharpView.Painting;
-using LiveChartsCore.SkiaSharpView.Tooltips;
 using LiveChartsCore.VisualElements;
 using SkiaSharp;
 using DateTime = System.DateTime;
 using Label = Avalonia.Controls.Label;
-using SkiaSharp.Views.Desktop;
 
 namespace TouchstonePro
 {
