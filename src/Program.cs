@@ -1,7 +1,6 @@
 using System;
 using Avalonia;
 using Avalonia.ReactiveUI;
-using Avalonia;
 using Avalonia.Controls;
 
 namespace TouchstonePro;
