@@ -1,30 +1,8 @@
-using Avalonia;
 using Avalonia.Controls;
-using Avalonia.Controls.Shapes;
-using Avalonia.Input;
-using Avalonia.Interactivity;
-using Avalonia.Media;
-using Avalonia.Threading;
-using DocumentFormat.OpenXml.EMMA;
-using DocumentFormat.OpenXml.Spreadsheet;
-using DynamicData;
 using System;
-using System.ComponentModel.Design;
-using System.IO;
-using NuGet.Protocol.Core.Types;
 using TouchstonePro.Utilities;
 using TouchstonePro.ViewModels;
 using TouchstonePro.Views;
-using static System.Formats.Asn1.AsnWriter;
-using static TouchstonePro.ViewModels.MainViewModel;
-using Brush = Avalonia.Media.Brush;
-using Color = Avalonia.Media.Color;
-using Ellipse = Avalonia.Controls.Shapes.Ellipse;
-using Path = System.IO.Path;
-using Pen = Avalonia.Media.Pen;
-using Point = Avalonia.Point;
-using SolidColorBrush = Avalonia.Media.SolidColorBrush;
-
 
 namespace TouchstonePro;
 

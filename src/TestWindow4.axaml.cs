@@ -1,19 +1,4 @@
 using Avalonia.Controls;
-using Avalonia.Interactivity;
-using Avalonia.Media;
-using System;
-using System.ComponentModel.DataAnnotations;
-using System.Dynamic;
-using System.IO.Ports;
-using System.Linq;
-using System.Net.NetworkInformation;
-using System.Runtime.CompilerServices;
-using MathNet.Numerics.Integration;
-using TouchstonePro.Utilities;
-using TouchstonePro.ViewModels;
-using NuGet.Protocol.Core.Types;
-using System.Diagnostics.Metrics;
-using static System.Linq.Enumerable;
 
 //-------------------------------------------------------
 // For Avalonia Charts (LiveCharts2)
